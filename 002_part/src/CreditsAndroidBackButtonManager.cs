@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CreditsAndroidBackButtonManager : MonoBehaviour
+{
+	private void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			Application.LoadLevel("SkiMenuScene");
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GameCenterButton : BaseButton
+{
+	public override void pushedButton()
+	{
+	}
+}

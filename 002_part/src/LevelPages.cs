@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LevelPages : MonoBehaviour {
+	void Start () {
+		Application.targetFrameRate = 60;
+	}
+}

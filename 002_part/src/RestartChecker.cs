@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RestartChecker : MonoBehaviour
+{
+	public void setIsRestart ()
+	{
+		collider.enabled = false;
+	}
+}

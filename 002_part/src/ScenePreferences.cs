@@ -1,0 +1,89 @@
+/*
+ * Holds the section a run starts in as a static string and stores per-section unlock flags in
+ * PlayerPrefs, keyed by the section name strings. A flag counts as unlocked only when it equals 1.
+ * A key never written reads as 0, so Forest, Yeti Valley and Totem Trials start locked until their
+ * unlock method runs.
+ */
+using UnityEngine;
+
+public class ScenePreferences : MonoBehaviour {
+
+	public static string WELCOME = "Welcome";
+
+	public static string BEGINNING = "Beginning";
+	public static string FOREST = "Forest";
+	public static string YETI_VALLEY = "Yeti Valley";
+	public static string TOTEM_TRIALS = "Totem Trials";
+
+	/// <summary>
+	/// Static, so the chosen section stays set across scene loads until it is reassigned; it
+	/// defaults to the top of the mountain.
+	/// </summary>
+	public static string currentSection = BEGINNING;
+
+	/// <summary>
+	/// A null section counts as the top of the mountain, while the other started checks call Equals
+	/// directly and expect a non-null value.
+	/// </summary>
+	public static bool startedInTopOfMountain() {
+		var isNullSection = currentSection == null;
+		var isBeginningSection = !isNullSection && currentSection.Equals(BEGINNING);
+		var startedInTopOfMountain = isNullSection || isBeginningSection;
+		return startedInTopOfMountain;
+	}
+
+	public static bool startedInForest() {
+		var startedInForest = currentSection.Equals(FOREST);
+		return startedInForest;
+	}
+
+	public static bool startedInYetiValley() {
+		var startedInYetiValley = currentSection.Equals(YETI_VALLEY);
+		return startedInYetiValley;
+	}
+
+	public static bool startedInTotemTrials() {
+		var startedInTotemTrials = currentSection.Equals(TOTEM_TRIALS);
+		return startedInTotemTrials;
+	}
+
+	public static bool hasUnlockedForest() {
+		var hasUnlockedForest = PlayerPrefs.GetInt(FOREST) == 1;
+		return hasUnlockedForest;
+	}
+
+	public static bool hasUnlockedYetiValley() {
+		var hasUnlockedYetiValley = PlayerPrefs.GetInt(YETI_VALLEY) == 1;
+		return hasUnlockedYetiValley;
+	}
+
+	public static bool hasUnlockedTotemTrials() {
+		var hasUnlockedTotemTrials = PlayerPrefs.GetInt(TOTEM_TRIALS) == 1;
+		return hasUnlockedTotemTrials;
+	}
+	
+	public static void unlockForest() {
+		PlayerPrefs.SetInt(FOREST, 1);
+	}
+
+	public static void unlockYetiValley() {
+		PlayerPrefs.SetInt(YETI_VALLEY, 1);
+	}
+
+	public static void unlockTotemTrials() {
+		PlayerPrefs.SetInt(TOTEM_TRIALS, 1);
+	}
+
+	public static void lockForest() {
+		PlayerPrefs.SetInt(FOREST, 0);
+	}
+
+	public static void lockYetiValley() {
+		PlayerPrefs.SetInt(YETI_VALLEY, 0);
+	}
+
+	public static void lockTotemTrials() {
+		PlayerPrefs.SetInt(TOTEM_TRIALS, 0);
+	}
+
+}

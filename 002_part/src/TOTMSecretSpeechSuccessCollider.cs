@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class TOTMSecretSpeechSuccessCollider : SpeechCollider {
+
+	public SpeechCollider _rewardSpeech;
+
+    protected override void finishSpeech() {
+        base.finishSpeech();
+
+		if(!SecretManager.hasCompletedTopOfTheMountainSecret()) {
+			_rewardSpeech.forceSay();
+		}
+
+    }
+}
