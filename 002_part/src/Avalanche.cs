@@ -68,7 +68,7 @@ public class Avalanche : MonoBehaviour {
 		{
 			_avalancheTooFarBehind = absDistanceToPlayer() > MAX_PANNING_DISTANCE_TO_PLAYER;
 		}
-		if(_patternManager.isOnHardPattern())
+		else if(_patternManager.isOnHardPattern())
 		{
 			_avalancheTooFarBehind = absDistanceToPlayer() > MAX_HARD_DISTANCE_TO_PLAYER;
 		}
@@ -99,7 +99,7 @@ public class Avalanche : MonoBehaviour {
 			{
 				myVy *= 0.9f;
 			}
-			transform.Translate(Vector3.up * _vy * -1 * Time.deltaTime);
+			transform.Translate(Vector3.up * myVy * -1 * Time.deltaTime);
 		}
 	}
 	
