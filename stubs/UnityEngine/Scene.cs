@@ -68,8 +68,20 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Console.WriteLine("Exception in " + target.GetType().Name + "." + m.Name + ": " + e.InnerException);
+				report(target.GetType().Name + "." + m.Name, e.InnerException);
 			}
+		}
+
+		static string _lastReport;
+
+		// One line an exception, and a repeat of the last one only once, like a collapsed console.
+		internal static void report(string where, Exception e)
+		{
+			string trace = e.StackTrace == null ? "" : e.StackTrace.Split('\n')[0].Trim();
+			string line = "Exception in " + where + ": " + e.GetType().Name + ": " + e.Message + " " + trace;
+			if (line != _lastReport)
+				Console.WriteLine(line);
+			_lastReport = line;
 		}
 	}
 
@@ -384,7 +396,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine("Exception in coroutine of " + co.owner.GetType().Name + ": " + e);
+				Messages.report("a coroutine of " + co.owner.GetType().Name, e);
 				co.done = true;
 				return;
 			}
