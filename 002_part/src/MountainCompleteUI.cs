@@ -47,8 +47,8 @@ public class MountainCompleteUI : MonoBehaviour
 		System.TimeSpan t = System.TimeSpan.FromSeconds(time);
 		string minutes = t.Minutes.ToString();
 		string seconds = t.Seconds.ToString("D2");
-		// Milliseconds keep their first two digits: 83.456 s gives the text "1:23.45".
-		string miliseconds = t.Milliseconds.ToString();
+		// Milliseconds, padded to three digits, keep their first two: 83.456 s gives the text "1:23.45" and 3.083 s "0:03.08".
+		string miliseconds = t.Milliseconds.ToString("D3");
 		if(miliseconds.Length > 2)
 			miliseconds = miliseconds.Substring(0, 2);
 
