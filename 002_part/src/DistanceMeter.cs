@@ -55,6 +55,13 @@ public class DistanceMeter : MonoBehaviour {
 
 		if(_patternManager.isOnHardPattern()) {
 			float ratio = (float)PatternManager.NUM_SIMPLE_PATTERNS_EASY / (float)PatternManager.NUM_SIMPLE_PATTERNS_HARD;
+			string sectionName = _patternManager.currentSectionName();
+			if(sectionName.Equals(ScenePreferences.FOREST)) {
+				ratio = (float)PatternManager.NUM_FOREST_PATTERNS_EASY / (float)PatternManager.NUM_FOREST_PATTERNS_HARD;
+			}
+			else if(sectionName.Equals(ScenePreferences.YETI_VALLEY)) {
+				ratio = (float)PatternManager.NUM_YETI_VALLEY_PATTERNS_EASY / (float)PatternManager.NUM_YETI_VALLEY_PATTERNS_HARD;
+			}
 			amountMoved *= ratio;
 		}
 
