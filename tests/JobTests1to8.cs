@@ -259,7 +259,7 @@ public class JobTests1to8
 		for (int i = 0; i < 3; i++)
 			thing<Pinecone>("Pinecone", 0, 30 + 20 * i, 10, 10);
 		GameObject keeper = thing<ShopKeeper>("ShopKeeper", 0, 150, 300, 10);
-		ShopButton helmet = shopButton(keeper, -100, "Helmet", 2), propeller = shopButton(keeper, 0, "Propeller", 5), tuneUp = shopButton(keeper, 100, "Tune Up", 0);
+		ShopButton helmet = Content.shopButton(keeper.transform, -100, "Helmet", 2), propeller = Content.shopButton(keeper.transform, 0, "Propeller", 5), tuneUp = Content.shopButton(keeper.transform, 100, "Tune Up", 0);
 		ExitShopButton exit = Scenes.button<ExitShopButton>("ExitShopButton", keeper.transform, 0, -60, "Exit", false);
 		PlayerItems items = Run.find<PlayerItems>("PlayerItems");
 		tk2dTextMesh count = Run.find<tk2dTextMesh>("PineconeCount");
@@ -271,17 +271,17 @@ public class JobTests1to8
 		Assert.True(helmet.renderer.enabled && exit.renderer.enabled);
 		Assert.True(Run.find<AudioPlayer>("AudioPlayer")._shopMusic.isPlaying);
 		Assert.Equal("3", count.text);
-		press(helmet);
-		press(helmet);
-		press(propeller);
+		Run.tapOn(helmet);
+		Run.tapOn(helmet);
+		Run.tapOn(propeller);
 		Assert.Equal("1", count.text);
 		Assert.True(items.hasCollisionSurvival());
 		Assert.False(items.hasTripSurvival());
 		for (int i = 0; i < 4; i++)
-			press(tuneUp);
+			Run.tapOn(tuneUp);
 		Assert.Equal(3, items.numTuneUps());
 		Assert.Equal("1", count.text);
-		press(exit);
+		Run.tapOn(exit);
 		Assert.False(helmet.renderer.enabled || exit.renderer.enabled);
 		Run.frames(10);
 		Assert.True(player.position.y < y);
@@ -312,22 +312,5 @@ public class JobTests1to8
 		float y = Run.player.transform.position.y;
 		Run.frames(1);
 		return y - Run.player.transform.position.y;
-	}
-
-	static ShopButton shopButton(GameObject keeper, float x, string title, int cost)
-	{
-		ShopButton b = Scenes.button<ShopButton>(title, keeper.transform, x, 60, title, false);
-		b._titleMesh = b.GetComponentInChildren<tk2dTextMesh>();
-		b._costMesh = Scenes.text("Cost", b.transform, 0, -10, cost.ToString());
-		b._contents = Scenes.sprite("Contents", b.transform, 0, 5, title).gameObject;
-		b._costMesh.renderer.enabled = b._contents.renderer.enabled = false;
-		return b;
-	}
-
-	// A tap on a button in the world: the screen point is its position from the camera's.
-	static void press(Component button)
-	{
-		Vector3 s = button.transform.position - GameObject.Find("tk2dCamera").transform.position;
-		Run.click(s.x, s.y);
 	}
 }

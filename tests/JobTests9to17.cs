@@ -58,10 +58,10 @@ public class JobTests9to17
 		Assert.Contains("100", npc._proposal._textMesh.text);
 		tap(); tap(); tap();
 		Run.seconds(0.2f);
-		tapOn(npc._donateButton);
+		Run.tapOn(npc._donateButton);
 		Assert.Equal(0, PlayerPrefs.GetInt(CostConsts.FOREST_NUM_DONATED_KEY));
 		Run.seconds(1);
-		tapOn(npc._donateButton);
+		Run.tapOn(npc._donateButton);
 		Assert.Equal(40, PlayerPrefs.GetInt(CostConsts.FOREST_NUM_DONATED_KEY));
 		Assert.Equal(0, counter.currentCount());
 		Assert.False(ScenePreferences.hasUnlockedForest());
@@ -76,7 +76,7 @@ public class JobTests9to17
 		Assert.Contains("40", npc._proposal._textMesh.text);
 		tap();
 		Run.seconds(1);
-		tapOn(npc._donateButton);
+		Run.tapOn(npc._donateButton);
 		Assert.True(ScenePreferences.hasUnlockedForest());
 		Assert.Equal(10, counter.currentCount());
 	}
@@ -169,8 +169,8 @@ public class JobTests9to17
 	public void job13_splitPathsAndSpeedSigns()
 	{
 		Run.scene("EndlessScene");
-		Host.RegisterPrefab("GateSectionPrefabs/Simple/SimpleSplitPattern", pattern<EasyPathCollider>("SimpleSplitPattern"));
-		Host.RegisterPrefab("GateSectionPrefabs/Simple/SimpleSplitRejoinLeftPattern", pattern<RejoinCollider>("SimpleSplitRejoinLeftPattern"));
+		Content.pathPattern<EasyPathCollider>("GateSectionPrefabs/Simple/SimpleSplitPattern");
+		Content.pathPattern<RejoinCollider>("GateSectionPrefabs/Simple/SimpleSplitRejoinLeftPattern");
 		SlalomCam cam = Run.find<SlalomCam>("tk2dCamera");
 		float easyX = 160 + cam.splitPathOffset;
 		for (int i = 0; i < 3600 && cam.currentX == 0; i++)
@@ -350,14 +350,6 @@ public class JobTests9to17
 		return ids.ToArray();
 	}
 
-	// A pattern prefab with a trigger line of T across its middle.
-	static GameObject pattern<T>(string name) where T : Component
-	{
-		GameObject root = Scenes.make(name, null, 0, 0);
-		Scenes.box(Scenes.make("Line", root.transform, 0, -400), 320, 10, true).gameObject.AddComponent<T>();
-		return root;
-	}
-
 	static int patternsAt(float x, string name)
 	{
 		int n = 0;
@@ -376,32 +368,13 @@ public class JobTests9to17
 	static UnlockerNPC unlocker()
 	{
 		Vector3 at = Run.player.transform.position;
-		Transform hud = GameObject.Find("tk2dCamera").transform;
-		GameObject host = Scenes.make("UnlockerNPC", null, at.x, at.y - 40);
-		UnlockerNPC npc = host.AddComponent<UnlockerNPC>();
-		npc._sectionName = "Forest";
-		GameObject proposal = Scenes.make("Proposal", host.transform, 0, 0);
-		Scenes.box(proposal, 40, 20, true);
-		npc._proposal = Scenes.speech<UnlockerSpeechCollider>("Proposal", proposal, hud, "UnlockerProposal");
-		npc._proposal._npc = npc;
-		npc._nextTime = Scenes.speech<SpeechCollider>("NextTime", Scenes.make("NextTime", host.transform, 0, 0), hud, "UnlockerNextTime");
-		npc._thanks = Scenes.speech<SpeechCollider>("Thanks", Scenes.make("Thanks", host.transform, 0, 0), hud, "UnlockerThanks");
-		npc._completed = Scenes.speech<SpeechCollider>("Completed", Scenes.make("Completed", host.transform, 0, 0), hud, "UnlockerCompleted");
-		npc._donateButton = Scenes.button<DonateButton>("DonateButton", host.transform, -60, 120, "Donate", false);
-		npc._dontDonateButton = Scenes.button<DontDonateButton>("DontDonateButton", host.transform, 60, 120, "No", false);
-		return npc;
+		return Content.unlocker(at.x, at.y - 40);
 	}
 
 	// A tap away from every button: it completes or advances a speech.
 	static void tap()
 	{
 		Run.click(160, 40);
-	}
-
-	static void tapOn(Component c)
-	{
-		Vector3 at = c.transform.position - GameObject.Find("tk2dCamera").transform.position;
-		Run.click(at.x, at.y);
 	}
 
 	static float stride(Player p)

@@ -118,9 +118,9 @@ public class RuleTests
 		Run.scene("EndlessScene");
 		GameObject shop = Scenes.make("Shop", null, 160, -400);
 		Scenes.box(shop, 320, 20, true);
-		ShopButton helmet = shopItem(shop.transform, -100, "Helmet", 2);
-		ShopButton propeller = shopItem(shop.transform, 0, "Propeller", 3);
-		ShopButton tuneUp = shopItem(shop.transform, 100, "Tune Up", 10);
+		ShopButton helmet = Content.shopButton(shop.transform, -100, "Helmet", 2);
+		ShopButton propeller = Content.shopButton(shop.transform, 0, "Propeller", 3);
+		ShopButton tuneUp = Content.shopButton(shop.transform, 100, "Tune Up", 10);
 		Scenes.button<ExitShopButton>("Exit", shop.transform, 0, 120, "Exit", false);
 		shop.AddComponent<ShopKeeper>();
 		PineconeCounter counter = Run.find<PineconeCounter>("PineconeCounter");
@@ -130,7 +130,7 @@ public class RuleTests
 		Run.seconds(4);
 		Assert.Equal(new[] { true, true, false }, new[] { helmet.collider.enabled, propeller.collider.enabled, tuneUp.collider.enabled });
 		for (int i = 0; i < 4; i++)
-			tap(helmet);
+			Run.tapOn(helmet);
 		Assert.Equal(3, Run.find<PlayerItems>("PlayerItems")._collisionGearSlot.count());
 		Assert.Equal(3, counter.currentCount());
 		Assert.Equal(new[] { false, true, false }, new[] { helmet.collider.enabled, propeller.collider.enabled, tuneUp.collider.enabled });
@@ -145,7 +145,7 @@ public class RuleTests
 	{
 		Run.scene("EndlessScene");
 		PlayerPrefs.SetInt(CostConsts.FOREST_NUM_DONATED_KEY, donatedBefore);
-		UnlockerNPC npc = unlocker(-400);
+		UnlockerNPC npc = Content.unlocker(160, -400);
 		PineconeCounter counter = Run.find<PineconeCounter>("PineconeCounter");
 		Run.frames(1);
 		for (int i = 0; i < carried; i++)
@@ -157,7 +157,7 @@ public class RuleTests
 			Run.frames(5);
 		}
 		Run.seconds(1);
-		tap(npc._donateButton);
+		Run.tapOn(npc._donateButton);
 		Assert.Equal(left, counter.currentCount());
 		Assert.Equal(unlocks, ScenePreferences.hasUnlockedForest());
 		Assert.Contains(GA.Events, e => e.name == (unlocks ? "Unlock:Forest" : "DonatedTo:Forest"));
@@ -319,16 +319,9 @@ public class RuleTests
 	// The split and rejoin prefabs with the colliders their patterns hold, across the whole slope.
 	static void splitPrefabs<T>() where T : Component
 	{
-		pattern<T>("GateSectionPrefabs/Simple/SimpleSplitPattern");
-		pattern<RejoinCollider>("GateSectionPrefabs/Simple/SimpleSplitRejoinRightPattern");
-		pattern<RejoinCollider>("GateSectionPrefabs/Simple/SimpleSplitRejoinLeftPattern");
-	}
-
-	static void pattern<T>(string path) where T : Component
-	{
-		GameObject p = Scenes.make(path.Substring(path.LastIndexOf('/') + 1), null, 0, 0);
-		Scenes.box(Scenes.make("PathCollider", p.transform, 0, -400), 2000, 20, true).gameObject.AddComponent<T>();
-		Host.RegisterPrefab(path, p);
+		Content.pathPattern<T>("GateSectionPrefabs/Simple/SimpleSplitPattern");
+		Content.pathPattern<RejoinCollider>("GateSectionPrefabs/Simple/SimpleSplitRejoinRightPattern");
+		Content.pathPattern<RejoinCollider>("GateSectionPrefabs/Simple/SimpleSplitRejoinLeftPattern");
 	}
 
 	static float distancePerDrop(DistanceMeter meter)
@@ -336,41 +329,6 @@ public class RuleTests
 		float distance = meter.totalDistance(), y = Run.player.transform.position.y;
 		Run.frames(30);
 		return (meter.totalDistance() - distance) / (y - Run.player.transform.position.y);
-	}
-
-	static ShopButton shopItem(Transform shop, float x, string title, int cost)
-	{
-		ShopButton b = Scenes.button<ShopButton>(title, shop, x, 60, title, false);
-		b._titleMesh = b.GetComponentInChildren<tk2dTextMesh>();
-		b._costMesh = Scenes.text("Cost", b.transform, 0, -10, cost.ToString());
-		b._contents = Scenes.make("Contents", b.transform, 0, 0);
-		return b;
-	}
-
-	// An unlock NPC for the Forest: its proposal speech lies across the slope, the other speeches and the buttons wait.
-	static UnlockerNPC unlocker(float y)
-	{
-		Transform hud = GameObject.Find("tk2dCamera").transform;
-		GameObject go = Scenes.make("UnlockerNPC", null, 160, y);
-		UnlockerNPC npc = go.AddComponent<UnlockerNPC>();
-		npc._sectionName = "Forest";
-		GameObject proposal = Scenes.make("Proposal", go.transform, 0, 0);
-		Scenes.box(proposal, 320, 20, true);
-		npc._proposal = Scenes.speech<UnlockerSpeechCollider>("Proposal", proposal, hud, "UnlockerProposal");
-		npc._proposal._npc = npc;
-		npc._nextTime = Scenes.speech<SpeechCollider>("NextTime", Scenes.make("NextTime", go.transform, 0, 0), hud, "UnlockerNextTime");
-		npc._thanks = Scenes.speech<SpeechCollider>("Thanks", Scenes.make("Thanks", go.transform, 0, 0), hud, "UnlockerThanks");
-		npc._completed = Scenes.speech<SpeechCollider>("Completed", Scenes.make("Completed", go.transform, 0, 0), hud, "UnlockerCompleted");
-		npc._donateButton = Scenes.button<DonateButton>("DonateButton", go.transform, -60, 60, "Donate", false);
-		npc._dontDonateButton = Scenes.button<DontDonateButton>("DontDonateButton", go.transform, 60, 60, "No", false);
-		return npc;
-	}
-
-	// A tap on a world object through the camera, as a player's finger would land on it.
-	static void tap(Component c)
-	{
-		Vector3 p = c.transform.position - Camera.main.transform.position;
-		Run.click(p.x, p.y);
 	}
 
 	static void menuAnswered(GP_ConnectionResultCode code)

@@ -40,6 +40,13 @@ public static class Run
 		Host.Frame();
 	}
 
+	// A tap on an object in the world: the screen point is its position from the camera's.
+	public static void tapOn(Component c)
+	{
+		Vector3 at = c.transform.position - Camera.main.transform.position;
+		click(at.x, at.y);
+	}
+
 	public static T find<T>(string name) where T : class
 	{
 		return GameObject.Find(name).GetComponent<T>();
