@@ -20,25 +20,30 @@ public class SpriteAlphaFader : MonoBehaviour {
 		}
 		_fadeTimer += Time.deltaTime;
 		float t = _fadeTime > 0f ? Mathf.Clamp01(_fadeTimer / _fadeTime) : 1f;
-		setAlpha(Mathf.Lerp(_fromAlpha, _toAlpha, t));
+		alpha = Mathf.Lerp(_fromAlpha, _toAlpha, t);
 		_fading = t < 1f;
 	}
 
 	public void fadeAlpha(float alpha, float time) {
-		_fromAlpha = sprite().color.a;
+		_fromAlpha = this.alpha;
 		_toAlpha = alpha;
 		_fadeTime = time;
 		_fadeTimer = 0f;
 		_fading = true;
 	}
 
-	private void setAlpha(float alpha) {
-		Color color = sprite().color;
-		color.a = alpha;
-		sprite().color = color;
+	// Callers may fade before this object's Start, so the sprite is found when first needed.
+	protected virtual float alpha {
+		get {
+			return sprite().color.a;
+		}
+		set {
+			Color color = sprite().color;
+			color.a = value;
+			sprite().color = color;
+		}
 	}
 
-	// Callers may fade before this object's Start, so the sprite is found when first needed.
 	private tk2dBaseSprite sprite() {
 		if (_sprite == null) {
 			_sprite = GetComponent<tk2dBaseSprite>();
