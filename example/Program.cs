@@ -3,6 +3,8 @@
 // A line is "FRAMES [KEY ...] [@X,Y]": hold those KeyCode names (Mouse0 is the mouse button)
 // for FRAMES frames with the pointer at screen point X,Y; "#" starts a comment. After each line
 // it prints the scene, the game time, the skier's position and every visible text mesh.
+// A line "put CLASS DY" places level content: an object with that game component DY below the
+// skier (a marker such as EndOfGameMarker, which needs no Inspector values).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,6 +25,11 @@ public static class Program
 			string[] words = (comment < 0 ? line : line.Substring(0, comment)).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0)
 				continue;
+			if (words[0] == "put")
+			{
+				put(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
+				continue;
+			}
 			var keys = new List<KeyCode>();
 			for (int i = 1; i < words.Length; i++)
 			{
@@ -40,6 +47,13 @@ public static class Program
 				Host.Frame();
 			Console.WriteLine(screen());
 		}
+	}
+
+	static void put(string component, float below)
+	{
+		var content = new GameObject(component);
+		content.transform.position = GameObject.Find("Player").transform.position - new Vector3(0, below, 0);
+		content.AddComponent(typeof(Player).Assembly.GetType(component));
 	}
 
 	// One screen line: scene, time, skier and the visible texts.
