@@ -72,13 +72,13 @@ namespace UnityEngine
 	public static class Input
 	{
 		static HashSet<KeyCode> _held = new HashSet<KeyCode>();
-		static HashSet<KeyCode> _previous = new HashSet<KeyCode>();
+		static HashSet<KeyCode> _frameHeld = new HashSet<KeyCode>();
 		static HashSet<KeyCode> _down = new HashSet<KeyCode>();
 		static HashSet<KeyCode> _up = new HashSet<KeyCode>();
 		static Vector3 _mouse;
 		static Touch[] _touches = new Touch[0];
 
-		public static bool GetKey(KeyCode key) { return _previous.Contains(key); }
+		public static bool GetKey(KeyCode key) { return _frameHeld.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
 		public static Vector3 mousePosition { get { return _mouse; } }
@@ -94,10 +94,10 @@ namespace UnityEngine
 		internal static void beginFrame()
 		{
 			_down = new HashSet<KeyCode>(_held);
-			_down.ExceptWith(_previous);
-			_up = new HashSet<KeyCode>(_previous);
+			_down.ExceptWith(_frameHeld);
+			_up = new HashSet<KeyCode>(_frameHeld);
 			_up.ExceptWith(_held);
-			_previous = new HashSet<KeyCode>(_held);
+			_frameHeld = new HashSet<KeyCode>(_held);
 			_touches = new Touch[0];
 			if (_held.Contains(KeyCode.Mouse0))
 				_touches = new Touch[] { new Touch { position = _mouse, phase = _down.Contains(KeyCode.Mouse0) ? TouchPhase.Began : TouchPhase.Stationary } };
@@ -106,7 +106,7 @@ namespace UnityEngine
 		internal static void reset()
 		{
 			_held.Clear();
-			_previous.Clear();
+			_frameHeld.Clear();
 			_down.Clear();
 			_up.Clear();
 			_mouse = Vector3.zero;
