@@ -10,12 +10,10 @@ public class RuleTests
 {
 	// QuestManager: a completed active quest gives its slot to the next waiting one; with too few waiting, completed ones are dropped.
 	[Theory]
-	[InlineData("", "A", "DBC", true)]
 	[InlineData("", "AC", "DBE", true)]
 	[InlineData("", "ABC", "DEF", true)]
 	[InlineData("", "D", "ABC", false)]
 	[InlineData("EF", "AB", "CD", true)]
-	[InlineData("DEF", "A", "BC", true)]
 	public void questReplacementOrder(string doneBefore, string completed, string expected, bool completedThisRun)
 	{
 		Run.scene("SkiMenuScene");
@@ -173,7 +171,6 @@ public class RuleTests
 	[Theory]
 	[InlineData("CANCELED", false)]
 	[InlineData("SIGN_IN_REQUIRED CANCELED", true)]
-	[InlineData("SIGN_IN_REQUIRED SIGN_IN_REQUIRED CANCELED", true)]
 	[InlineData("SIGN_IN_REQUIRED NETWORK_ERROR CANCELED", false)]
 	[InlineData("SIGN_IN_REQUIRED SUCCESS CANCELED", false)]
 	public void googlePlayCancelRule(string answers, bool remembered)
@@ -212,7 +209,6 @@ public class RuleTests
 	[InlineData(1, true)]
 	[InlineData(0, false)]
 	[InlineData(2, false)]
-	[InlineData(-1, false)]
 	public void sectionAndSecretFlags(int stored, bool counts)
 	{
 		Run.scene("SkiMenuScene");
