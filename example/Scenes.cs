@@ -259,7 +259,7 @@ public static class Scenes
 		GameObject.Find("Manager").AddComponent<FinalSceneManager>();
 		make("SkidSnow", null, 160, 0).AddComponent<ParticleSystem>().enableEmission = false;
 		make("SkidStopMarker", null, 160, -300).AddComponent<SkidStopMarker>();
-		speech("Speech", make("Speech", null, 160, -320), hud, "FinalScene");
+		speech<SpeechCollider>("Speech", make("Speech", null, 160, -320), hud, "FinalScene");
 	}
 
 	// A speech: its text mesh is a bubble on screen with a sliced background sprite inside.
@@ -272,11 +272,6 @@ public static class Scenes
 		bubble.SetSprite("SpeechBubble");
 		bubble.renderer.enabled = false;
 		return s;
-	}
-
-	static SpeechCollider speech(string name, GameObject host, Transform hud, string file)
-	{
-		return speech<SpeechCollider>(name, host, hud, file);
 	}
 
 	static void credits()
@@ -325,7 +320,7 @@ public static class Scenes
 		return c;
 	}
 
-	public static tk2dSpriteAnimator animator(GameObject go, string defaultClip)
+	static tk2dSpriteAnimator animator(GameObject go, string defaultClip)
 	{
 		tk2dSpriteAnimator a = go.AddComponent<tk2dSpriteAnimator>();
 		a.defaultClipName = defaultClip;
@@ -343,7 +338,7 @@ public static class Scenes
 	}
 
 	// Every sound field gets its own source with a clip; music loops.
-	public static void sounds(Component c)
+	static void sounds(Component c)
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 		{
@@ -360,7 +355,7 @@ public static class Scenes
 	}
 
 	// Sets an Inspector value the class keeps private ([SerializeField]).
-	public static void inspector(object target, string field, object value)
+	static void inspector(object target, string field, object value)
 	{
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
