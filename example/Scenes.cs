@@ -173,7 +173,7 @@ public static class Scenes
 		manager.AddComponent<CheatManager>();
 
 		Avalanche avalanche = make("Avalanche", null, 160, 800).AddComponent<Avalanche>();
-		avalanche._avalancheAudio = avalanche.gameObject.AddComponent<AudioSource>();
+		sounds(avalanche);
 
 		Helicopter helicopter = make("Helicopter", hud, 420, 380).AddComponent<Helicopter>();
 		animator(helicopter.gameObject, "Helicopter");
@@ -337,7 +337,11 @@ public static class Scenes
 		return s.gameObject.AddComponent<T>();
 	}
 
-	// Every sound field gets its own source with a clip; music loops.
+	// The sounds the game starts and later stops or fades out itself.
+	static readonly string[] LOOPED = { "_helicopterAudio", "_avalancheAudio", "_edgeAudio", "_propellerAudio", "_natureAudio" };
+
+	// Every sound field gets its own source with a clip. Music loops, but not the victory music,
+	// which plays once; so do the LOOPED sounds.
 	static void sounds(Component c)
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -346,7 +350,8 @@ public static class Scenes
 			{
 				AudioSource source = c.gameObject.AddComponent<AudioSource>();
 				source.clip = new AudioClip(f.Name, 2);
-				source.loop = f.Name.Contains("Music") || f.Name.Contains("music");
+				source.loop = (f.Name.Contains("Music") || f.Name.Contains("music")) && f.Name != "_victoryMusic"
+					|| System.Array.IndexOf(LOOPED, f.Name) >= 0;
 				f.SetValue(c, source);
 			}
 			else if (f.FieldType == typeof(AudioClip) && f.GetValue(c) == null)

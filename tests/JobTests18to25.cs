@@ -132,6 +132,9 @@ public class JobTests18to25
 		Assert.True(audio._victoryMusic.isPlaying);
 		Run.seconds(1.1f);
 		Assert.False(audio._forestMusic.isPlaying);
+		Run.seconds(1);
+		Assert.False(audio._victoryMusic.isPlaying);
+		Assert.True(audio._gameOverMusic.isPlaying);
 	}
 
 	// 22 Cheats
