@@ -40,6 +40,11 @@ public class JobTests9to17
 		Assert.False(p.isDead());
 		Assert.False(items.hasTripSurvival());
 		Assert.Equal(0, items.numTuneUps());
+		// Without the tune-ups the skier is back to the sign's speed (the slope cleared of this test's obstacles).
+		foreach (Obstacle o in Object.FindObjectsOfType(typeof(Obstacle)))
+			Object.Destroy(o.gameObject);
+		Run.seconds(4);
+		Assert.Equal(slow, stride(p), 0);
 	}
 
 	// 10 Unlocking a section

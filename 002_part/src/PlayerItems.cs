@@ -31,6 +31,7 @@ public class PlayerItems : MonoBehaviour
 		_tripGearSlot.reset();
 		_collisionGearSlot.reset();
 		_tuneUpGearSlot.reset();
+		_player.refreshSpeed();
 		_player._skiisSprite.SetSprite("Skiis");
 	}
 	
