@@ -49,6 +49,10 @@ public class JobTests18to25
 		Assert.Equal(1, gp.BestScores["leaderboard_ironman_pine_cones"]);
 		Assert.Equal(new[] { "ACHIEVEMENT_ID_REACH_FOREST", "ACHIEVEMENT_ID_COMPLETE_IRONMAN", "ACHIEVEMENT_ID_COMPLETE_HARDCORE_IRONMAN", "ACHIEVEMENT_ID_COMPLETE_MOUNTAIN" }, gp.UnlockedAchievements);
 		Assert.True(hasEvent("CompleteMountain:IronmanHardcore"));
+		add<CompleteIronmanMarker>("CompleteIronman", Run.player.transform.position.y - 60);
+		Run.seconds(1);
+		Assert.True(hasEvent("CompleteMountain:Regular"));
+		Assert.Equal(4, gp.UnlockedAchievements.Count);
 	}
 
 	// 19 End of the mountain

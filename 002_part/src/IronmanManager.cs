@@ -14,6 +14,7 @@ public class IronmanManager : MonoBehaviour {
 	public static void completeIronmanRun() {
 		string tag = "CompleteMountain:";
 		if(_onIronmanRun) {
+			_onIronmanRun = false;
 			TimeManager manager = GameObject.Find("Manager").GetComponent<TimeManager>();
 			manager.stopTime();
 
