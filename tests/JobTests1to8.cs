@@ -156,6 +156,8 @@ public class JobTests1to8
 		float markerY = marker.localPosition.y;
 		Run.seconds(1.5f);
 		Assert.Equal(-100f, player.position.y);
+		// While the camera pans the avalanche comes on at the section's speed (260 a second at 80%).
+		Assert.Equal(800 - 91 * 260 * 0.8f / 60, GameObject.Find("Avalanche").transform.position.y, 0.1);
 		Run.seconds(1);
 		Assert.True(player.position.y < -100);
 		Assert.Equal(player.position.y - 320, cam.position.y, 1);
