@@ -287,6 +287,14 @@ public class JobTests1to8
 		Assert.False(helmet.renderer.enabled || exit.renderer.enabled);
 		Run.frames(10);
 		Assert.True(player.position.y < y);
+
+		// A shop in a scene without an avalanche.
+		Application.LoadLevel("SecretScene");
+		Run.frames(2);
+		keeper = thing<ShopKeeper>("ShopKeeper", 0, 150, 300, 10);
+		exit = Scenes.button<ExitShopButton>("ExitShopButton", keeper.transform, 0, -60, "Exit", false);
+		Run.seconds(4);
+		Assert.True(exit.renderer.enabled);
 	}
 
 	static GameObject thing<T>(string name, float dx, float below, float w, float h) where T : Component

@@ -12,7 +12,11 @@ public class ShopKeeper : MonoBehaviour {
 	void Start () 
 	{
 		_player = GameObject.Find("Player").GetComponent<Player>();
-		_avalanche = GameObject.Find("Avalanche").GetComponent<Avalanche>();
+		GameObject avalancheObj = GameObject.Find("Avalanche");
+		if(avalancheObj)
+		{
+			_avalanche = avalancheObj.GetComponent<Avalanche>();
+		}
 		_audioPlayer = GameObject.Find("AudioPlayer").GetComponent<AudioPlayer>();
 		
 		// add buttons to list
