@@ -240,6 +240,17 @@ public class JobTests9to17
 		Assert.Equal("SkiMenuScene", Application.loadedLevelName);
 		Run.frames(2);
 		Assert.True(GameObject.Find("ForestSecretReward").renderer.enabled);
+
+		// Totem Trials: a restart puts the pattern and the skier back as they started.
+		SecretManager.currentSecret = SecretManager.TOTEM_TRIALS_SECRET;
+		Application.LoadLevel("SecretScene");
+		Run.frames(2);
+		float gap = GameObject.Find("TotemTrialsSecretPattern(Clone)").transform.position.y - Run.player.transform.position.y;
+		obstacle("Evergreen");
+		Run.seconds(2);
+		Assert.True(Run.player.isDead());
+		Run.click(160, 200);
+		Assert.Equal(gap, GameObject.Find("TotemTrialsSecretPattern(Clone)").transform.position.y - Run.player.transform.position.y, 1.0);
 	}
 
 	// 15 Time trial

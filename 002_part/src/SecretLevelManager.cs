@@ -12,7 +12,7 @@ public class SecretLevelManager : MonoBehaviour {
 
 	private const float PATTERN_SPAWN_Y = 0f;
 	/// <summary>
-	/// This pattern height is used only when Start sets up the Totem Trials secret.
+	/// The pattern height of the Totem Trials secret, at its start and on restart.
 	/// </summary>
 	private const float TOTEM_TRIALS_SPAWN_Y = 500f;
 
@@ -65,7 +65,8 @@ public class SecretLevelManager : MonoBehaviour {
 			_slalomCam._followingPlayer = false;
 			_audioPlayer._talking.pitch = 0.75f;
 			GameObject.Find("PlayerAudio").GetComponent<PlayerAudio>().playNatureAudio();
-			_player.transform.SetPosY(_player.transform.position.y + 200f);
+			_playerSpawnY += 200f;
+			_player.transform.SetPosY(_playerSpawnY);
 			_secretPatternGameObj.transform.SetPosY(TOTEM_TRIALS_SPAWN_Y);
 		} else {
 			_secretPatternGameObj.transform.SetPosY(PATTERN_SPAWN_Y);
@@ -87,7 +88,7 @@ public class SecretLevelManager : MonoBehaviour {
 		Destroy(_secretPatternGameObj);
 		_secretPatternGameObj = Instantiate (_secretPatternObj) as GameObject;
 		_secretPatternGameObj.transform.SetPosX(160f);
-		_secretPatternGameObj.transform.SetPosY(PATTERN_SPAWN_Y);
+		_secretPatternGameObj.transform.SetPosY(SecretManager.inTotemTrialsSecret() ? TOTEM_TRIALS_SPAWN_Y : PATTERN_SPAWN_Y);
 		_playerObj.transform.SetPosY(_playerSpawnY);
 		_player.transform.SetPosX(160f);
 		_player.respawn();
