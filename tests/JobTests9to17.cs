@@ -343,10 +343,20 @@ public class JobTests9to17
 		Assert.Equal(new[] { "attemptShredLordMountain", "surviveFor30Seconds", "makeItToTheForest" }, quests());
 		below(30).AddComponent<QuestMarker>()._questMethodName = "completeAttemptShredLordMountain";
 		below(30).AddComponent<QuestMarker>()._questMethodName = "completeMakeItToYetiValley";
+		// A completed ironman run stops the run's time: skiing on does not count.
+		below(30).AddComponent<BeginIronmanMarker>();
+		below(30).AddComponent<CompleteIronmanMarker>();
 		Run.seconds(1);
 		Assert.Equal(1, PlayerPrefs.GetInt("attemptShredLordMountain"));
 		Assert.Equal(0, PlayerPrefs.GetInt("makeItToYetiValley"));
 		Run.seconds(30);
+		GameObject tree = obstacle("Evergreen");
+		Run.frames(20);
+		Assert.True(Run.player.isDead());
+		Assert.Equal(0, PlayerPrefs.GetInt("surviveFor30Seconds"));
+		Object.Destroy(tree);
+		Run.click(160, 200);
+		Run.seconds(32);
 		Assert.Equal(0, PlayerPrefs.GetInt("surviveFor30Seconds"));
 		obstacle("Evergreen");
 		Run.frames(20);

@@ -15,8 +15,7 @@ public class TimeManager : MonoBehaviour {
 	}
 
 	void Update() {
-		// Time also builds up while the player is not standing, even before startTime.
-		if (_running || !_player._standing) {
+		if (_running) {
 			_secondsElapsed += Time.deltaTime;
 		}
 	}
