@@ -32,6 +32,7 @@ public class AudioPlayer : MonoBehaviour {
 
 	private bool _fading = false;
 	private bool _isTalking = false;
+	private int _talkingLoop = 0;
 	public AudioClip _talking1;
 	public AudioClip _talking2;
 	public AudioClip _talking3;
@@ -43,6 +44,7 @@ public class AudioPlayer : MonoBehaviour {
 	
 	private GameObject _fadeOutTweenObj;
 	private GameObject _fadeInTweenObj;
+	private AudioSource _fadedInSource;
 
 	public void Start() {
 		_fadeOutTweenObj = new GameObject();
@@ -166,16 +168,16 @@ public class AudioPlayer : MonoBehaviour {
 	
 	public void startTalking() {
 		_isTalking = true;
-		StartCoroutine(keepTalking());
+		StartCoroutine(keepTalking(++_talkingLoop));
 	}
 
 	public void stopTalking() {
 		_isTalking = false;
 	}
 
-	private IEnumerator keepTalking() {
+	private IEnumerator keepTalking(int loop) {
 		int previousClipInt = 0;
-		while(_isTalking) {
+		while(_isTalking && loop == _talkingLoop) {
 			int talkingInt = Random.Range(1, 6);
 			while(talkingInt == previousClipInt) {
 				talkingInt = Random.Range(1, 6);
@@ -225,7 +227,9 @@ public class AudioPlayer : MonoBehaviour {
 			if(_currentMusic) {
 				_currentMusic.Pause();
 			}
-			_shopMusic.Play();
+			if(MusicButton.musicIsOn()) {
+				_shopMusic.Play();
+			}
 			_currentMusic = _shopMusic;
 		}
 	}
@@ -336,6 +340,7 @@ public class AudioPlayer : MonoBehaviour {
 	private void fadeInAudioSource(AudioSource source) {
 		Hashtable hash = iTween.Hash("audiosource", source, "volume", 1f, "time", 1f);
 		iTween.AudioTo(_fadeInTweenObj, hash);
+		_fadedInSource = source;
 	}
 
 	private void fadeOutAudioSource(AudioSource source) {
@@ -346,6 +351,8 @@ public class AudioPlayer : MonoBehaviour {
 
 	private IEnumerator pauseAfterFadeOut(AudioSource source) {
 		yield return new WaitForSeconds(1f);
-		source.Pause();
+		if(source != _fadedInSource) {
+			source.Pause();
+		}
 	}
 }
