@@ -29,7 +29,7 @@ public class GateStructure : MonoBehaviour {
                         trans.passedPlayer();
                     }
 
-                    if (!trans._hasCollided && !_player._invincible)
+                    if (trans && !trans._hasCollided && !_player._invincible)
                     {
                         _player.slowPlayer();
                         _audioPlayer.missGate();

@@ -107,8 +107,8 @@ public class PatternLoader : MonoBehaviour {
 											loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials1.4"), loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials1.5") };
 		_totemTrialsPatterns2 = new Object[] { loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials2.1"), loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials2.2"), loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials2.3"), 
 											loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials2.4"), loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials2.5") };
-		_totemTrialsPatterns3 = new Object[] { loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials2.1"), loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials2.2"), loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials2.3"), 
-											loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials2.4"), loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials2.5") };
+		_totemTrialsPatterns3 = new Object[] { loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials3.1"), loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials3.2"), loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials3.3"), 
+											loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials3.4"), loadAndVerify("GateSectionPrefabs/TotemTrials/TotemTrials3.5") };
 		
 }
 	

@@ -712,15 +712,15 @@ public class PatternManager : MonoBehaviour
     {
         string sectionName = string.Empty;
 
-        if (_numNonSplitPatternsPassed > NUM_YETI_VALLEY_PATTERNS_TOTAL)
+        if (_numNonSplitPatternsPassed >= NUM_YETI_VALLEY_PATTERNS_TOTAL)
         {
             sectionName = ScenePreferences.TOTEM_TRIALS;
         }
-        else if (_numNonSplitPatternsPassed > NUM_FOREST_PATTERNS_TOTAL)
+        else if (_numNonSplitPatternsPassed >= NUM_FOREST_PATTERNS_TOTAL)
         {
             sectionName = ScenePreferences.YETI_VALLEY;
         }
-        else if (_numNonSplitPatternsPassed > NUM_SIMPLE_PATTERNS_TOTAL)
+        else if (_numNonSplitPatternsPassed >= NUM_SIMPLE_PATTERNS_TOTAL)
         {
             sectionName = ScenePreferences.FOREST;
         }

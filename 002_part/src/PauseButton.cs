@@ -56,7 +56,7 @@ public class PauseButton : BaseButton
 		{
 			if (!renderer.enabled)
 			{
-				MenuButton button = _menuButtonObj.GetComponent<MenuButton>();
+				MenuButton button = _menuButtonObj ? _menuButtonObj.GetComponent<MenuButton>() : null;
 				if (button)
 				{
 					button.pushedButton();

@@ -19,7 +19,7 @@ public class SecretReward : MonoBehaviour {
 			if(collider.bounds.center.y > _playerObj.transform.position.y)
 			{
 				_behindPlayer = true;
-				int diff = (int)_behindPlayerZ - (int)transform.position.z;
+				float diff = _behindPlayerZ - transform.position.z;
 				transform.SetPosZ(transform.position.z + diff);
 			}
 		}
