@@ -5,14 +5,8 @@ using UnityEngine;
 
 public class TimeManager : MonoBehaviour {
 
-	private Player _player;
-
 	private bool _running;
 	private float _secondsElapsed;
-
-	void Start() {
-		_player = GameObject.Find("Player").GetComponent<Player>();
-	}
 
 	void Update() {
 		if (_running) {
