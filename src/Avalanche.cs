@@ -186,14 +186,12 @@ public class Avalanche : MonoBehaviour {
 	
 	private bool isAboveScreen ()
 	{
-		bool _minYPastTopOfScreen = distanceToTopOfScreen() < 0;
-		return _minYPastTopOfScreen;
+		return distanceToTopOfScreen() < 0;
 	}
 
 	private bool isBelowScreen ()
 	{
-		bool _maxYPastBottomOfScreen = distanceToBottomOfScreen() > 0;
-		return _maxYPastBottomOfScreen;
+		return distanceToBottomOfScreen() > 0;
 	}
 
 	

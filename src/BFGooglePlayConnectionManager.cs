@@ -20,8 +20,7 @@ public class BFGooglePlayConnectionManager : MonoBehaviour
 	{
 		get
 		{
-			bool result = PlayerPrefs.GetInt(kCanceledConnectionKey) == 1;
-			return result;
+			return PlayerPrefs.GetInt(kCanceledConnectionKey) == 1;
 		}
 	}
 

@@ -227,14 +227,12 @@ public class PatternManager : MonoBehaviour
 
     public bool isOnHardPattern()
     {
-        bool isOnHard = (currentPattern().transform.position.x == _hardPatternX);
-        return isOnHard;
+        return currentPattern().transform.position.x == _hardPatternX;
     }
 
     public bool isOnEasyPattern()
     {
-        bool isOnEasy = (currentPattern().transform.position.x == _easyPatternX);
-        return isOnEasy;
+        return currentPattern().transform.position.x == _easyPatternX;
     }
 
     void Update ()
@@ -676,8 +674,7 @@ public class PatternManager : MonoBehaviour
 
     public float totalHeight()
     {
-        float totalHeight = topOfTheMountainHeight() + forestHeight() + yetiValleyHeight() + totemTrialsHeight();
-        return totalHeight;
+        return topOfTheMountainHeight() + forestHeight() + yetiValleyHeight() + totemTrialsHeight();
     }
 
     private int numSpawnedPatterns()

@@ -50,8 +50,7 @@ public class PlayerItems : MonoBehaviour
 	
 	public bool hasTripSurvival()
 	{	
-		bool hasTS = _tripGearSlot.count() > 0;
-		return hasTS;
+		return _tripGearSlot.count() > 0;
 	}
 	
 	public void useTripSurvival()
@@ -89,8 +88,7 @@ public class PlayerItems : MonoBehaviour
 	
 	public bool hasCollisionSurvival()
 	{
-		bool hasCS = _collisionGearSlot.count() > 0;
-		return hasCS;
+		return _collisionGearSlot.count() > 0;
 	}
 	
 	public void useCollisionSurvival()

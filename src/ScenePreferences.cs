@@ -28,38 +28,31 @@ public class ScenePreferences : MonoBehaviour {
 	public static bool startedInTopOfMountain() {
 		var isNullSection = currentSection == null;
 		var isBeginningSection = !isNullSection && currentSection.Equals(BEGINNING);
-		var startedInTopOfMountain = isNullSection || isBeginningSection;
-		return startedInTopOfMountain;
+		return isNullSection || isBeginningSection;
 	}
 
 	public static bool startedInForest() {
-		var startedInForest = currentSection.Equals(FOREST);
-		return startedInForest;
+		return currentSection.Equals(FOREST);
 	}
 
 	public static bool startedInYetiValley() {
-		var startedInYetiValley = currentSection.Equals(YETI_VALLEY);
-		return startedInYetiValley;
+		return currentSection.Equals(YETI_VALLEY);
 	}
 
 	public static bool startedInTotemTrials() {
-		var startedInTotemTrials = currentSection.Equals(TOTEM_TRIALS);
-		return startedInTotemTrials;
+		return currentSection.Equals(TOTEM_TRIALS);
 	}
 
 	public static bool hasUnlockedForest() {
-		var hasUnlockedForest = PlayerPrefs.GetInt(FOREST) == 1;
-		return hasUnlockedForest;
+		return PlayerPrefs.GetInt(FOREST) == 1;
 	}
 
 	public static bool hasUnlockedYetiValley() {
-		var hasUnlockedYetiValley = PlayerPrefs.GetInt(YETI_VALLEY) == 1;
-		return hasUnlockedYetiValley;
+		return PlayerPrefs.GetInt(YETI_VALLEY) == 1;
 	}
 
 	public static bool hasUnlockedTotemTrials() {
-		var hasUnlockedTotemTrials = PlayerPrefs.GetInt(TOTEM_TRIALS) == 1;
-		return hasUnlockedTotemTrials;
+		return PlayerPrefs.GetInt(TOTEM_TRIALS) == 1;
 	}
 	
 	public static void unlockForest() {

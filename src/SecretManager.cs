@@ -21,13 +21,11 @@ public class SecretManager : MonoBehaviour {
 	public static string currentSecret = TOP_OF_THE_MOUNTAIN_SECRET;
 
 	public static bool inTopOfTheMountainSecret() {
-		var inTopOfTheMountainSecret = currentSecret.Equals(TOP_OF_THE_MOUNTAIN_SECRET);
-		return inTopOfTheMountainSecret;
+		return currentSecret.Equals(TOP_OF_THE_MOUNTAIN_SECRET);
 	}
 
 	public static bool hasCompletedTopOfTheMountainSecret() {
-		var hasCompletedTopOfTheMountainSecret = PlayerPrefs.GetInt(TOP_OF_THE_MOUNTAIN_SECRET) == 1;
-		return hasCompletedTopOfTheMountainSecret;
+		return PlayerPrefs.GetInt(TOP_OF_THE_MOUNTAIN_SECRET) == 1;
 	}
 
 	/// <summary>
@@ -42,13 +40,11 @@ public class SecretManager : MonoBehaviour {
 	}
 
 	public static bool inForestSecret() {
-		var inForestSecret = currentSecret.Equals(FOREST_SECRET);
-		return inForestSecret;
+		return currentSecret.Equals(FOREST_SECRET);
 	}
 
 	public static bool hasCompletedForestSecret() {
-		var hasCompletedForestSecret = PlayerPrefs.GetInt(FOREST_SECRET) == 1;
-		return hasCompletedForestSecret;
+		return PlayerPrefs.GetInt(FOREST_SECRET) == 1;
 	}
 
 	public static void setCompletedForestSecret(bool completed) {
@@ -60,13 +56,11 @@ public class SecretManager : MonoBehaviour {
 	}
 
 	public static bool inYetiValleySecret() {
-		var inYetiValleySecret = currentSecret.Equals(YETI_VALLEY_SECRET);
-		return inYetiValleySecret;
+		return currentSecret.Equals(YETI_VALLEY_SECRET);
 	}
 
 	public static bool hasCompletedYetiValleySecret() {
-		var hasCompletedYetiValleySecret = PlayerPrefs.GetInt(YETI_VALLEY_SECRET) == 1;
-		return hasCompletedYetiValleySecret;
+		return PlayerPrefs.GetInt(YETI_VALLEY_SECRET) == 1;
 	}
 
 	public static void setCompletedYetiValleySecret(bool completed) {
@@ -78,13 +72,11 @@ public class SecretManager : MonoBehaviour {
 	}
 
 	public static bool inTotemTrialsSecret() {
-		var inTotemTrialsSecret = currentSecret.Equals(TOTEM_TRIALS_SECRET);
-		return inTotemTrialsSecret;
+		return currentSecret.Equals(TOTEM_TRIALS_SECRET);
 	}
 
 	public static bool hasCompletedTotemTrialsSecret() {
-		var hasCompletedTotemTrialsSecret = PlayerPrefs.GetInt(TOTEM_TRIALS_SECRET) == 1;
-		return hasCompletedTotemTrialsSecret;
+		return PlayerPrefs.GetInt(TOTEM_TRIALS_SECRET) == 1;
 	}
 
 	public static void setCompletedTotemTrialsSecret(bool completed) {

@@ -177,9 +177,8 @@ public class SpeechCollider : MonoBehaviour {
 			sentInputFromPauseButton = _pauseButtonObj.collider.bounds.Contains(worldPoint);
 		}
 
-		bool f = !sentInputFromPauseButton && (keyboardLeft || keyboardRight || touch ||
+		return !sentInputFromPauseButton && (keyboardLeft || keyboardRight || touch ||
 											   mouseClick);
-		return f;
 	}
 
 	protected void parseSpeech() {
