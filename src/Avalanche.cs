@@ -60,24 +60,24 @@ public class Avalanche : MonoBehaviour {
 	
 	private void updatePosition()
 	{
-		bool _avalanchePastMinDistanceToPickUp = (distanceToTopOfScreen() < 0);
+		bool avalanchePastMinDistanceToPickUp = (distanceToTopOfScreen() < 0);
 		
-		bool _avalancheTooFarBehind = false;
+		bool avalancheTooFarBehind = false;
 		
 		if(_slalomCam._panning)
 		{
-			_avalancheTooFarBehind = absDistanceToPlayer() > MAX_PANNING_DISTANCE_TO_PLAYER;
+			avalancheTooFarBehind = absDistanceToPlayer() > MAX_PANNING_DISTANCE_TO_PLAYER;
 		}
 		else if(_patternManager.isOnHardPattern())
 		{
-			_avalancheTooFarBehind = absDistanceToPlayer() > MAX_HARD_DISTANCE_TO_PLAYER;
+			avalancheTooFarBehind = absDistanceToPlayer() > MAX_HARD_DISTANCE_TO_PLAYER;
 		}
 		else
 		{
-			_avalancheTooFarBehind = absDistanceToPlayer() > MAX_DISTANCE_TO_PLAYER;
+			avalancheTooFarBehind = absDistanceToPlayer() > MAX_DISTANCE_TO_PLAYER;
 		}
 		
-		if (_avalanchePastMinDistanceToPickUp && _avalancheTooFarBehind)
+		if (avalanchePastMinDistanceToPickUp && avalancheTooFarBehind)
 		{
 			if(_slalomCam._panning)
 			{
@@ -105,16 +105,15 @@ public class Avalanche : MonoBehaviour {
 	
 	private void checkIfPlayerKilled()
 	{
-		Player player = _player.GetComponent<Player>();
-		bool _playerNotDead = !player.isDead() && !player.isFalling();
-		float _avY = base.transform.position.y + colliderBuffer;
-		float _pY = _player.transform.position.y;
-		bool _avalancheCloseToPlayer = _avY < _pY;
+		bool playerNotDead = !_player.isDead() && !_player.isFalling();
+		float avalancheY = transform.position.y + colliderBuffer;
+		float playerY = _player.transform.position.y;
+		bool avalancheCloseToPlayer = avalancheY < playerY;
 		
-		if (_playerNotDead && _avalancheCloseToPlayer)
+		if (playerNotDead && avalancheCloseToPlayer)
 		{
-			_player.GetComponent<Player>().tripPlayer();
-			if(_player.GetComponent<Player>().isDead())
+			_player.tripPlayer();
+			if(_player.isDead())
 			{
 				GA.API.Design.NewEvent("KilledBy:Avalanche");
 			}
