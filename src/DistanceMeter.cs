@@ -54,13 +54,13 @@ public class DistanceMeter : MonoBehaviour {
 		_previousPlayerY = _playerY;
 
 		if(_patternManager.isOnHardPattern()) {
-			float ratio = (float)PatternManager.NUM_SIMPLE_PATTERNS_EASY / (float)PatternManager.NUM_SIMPLE_PATTERNS_HARD;
+			float ratio = (float)PatternManager.NUM_SIMPLE_PATTERNS_EASY / PatternManager.NUM_SIMPLE_PATTERNS_HARD;
 			string sectionName = _patternManager.currentSectionName();
 			if(sectionName.Equals(ScenePreferences.FOREST)) {
-				ratio = (float)PatternManager.NUM_FOREST_PATTERNS_EASY / (float)PatternManager.NUM_FOREST_PATTERNS_HARD;
+				ratio = (float)PatternManager.NUM_FOREST_PATTERNS_EASY / PatternManager.NUM_FOREST_PATTERNS_HARD;
 			}
 			else if(sectionName.Equals(ScenePreferences.YETI_VALLEY)) {
-				ratio = (float)PatternManager.NUM_YETI_VALLEY_PATTERNS_EASY / (float)PatternManager.NUM_YETI_VALLEY_PATTERNS_HARD;
+				ratio = (float)PatternManager.NUM_YETI_VALLEY_PATTERNS_EASY / PatternManager.NUM_YETI_VALLEY_PATTERNS_HARD;
 			}
 			amountMoved *= ratio;
 		}

@@ -211,8 +211,7 @@ public class PatternManager : MonoBehaviour
     {
         _patternX = _defaultPatternX;
 
-        float currentPatternTop;
-        currentPatternTop = currentPattern().transform.position.y;
+        float currentPatternTop = currentPattern().transform.position.y;
 
         foreach (GameObject pattern in _levelPatterns)
         {
@@ -328,7 +327,7 @@ public class PatternManager : MonoBehaviour
                 while (lastAddedPattern.transform.name.Contains(newPattern.name))
                 {
                     patternIndex = Random.Range(0, patterns.Length);
-                    newPattern = patterns[patternIndex] as GameObject;
+                    newPattern = patterns[patternIndex];
                 }
             }
         }

@@ -101,16 +101,16 @@ public class SecretLevelManager : MonoBehaviour {
 		// before use. The markers are re-armed so they fire again on the next pass.
 		var timerObj = GameObject.Find("SecretTimer");
 		if (timerObj) {
-			var timer = timerObj.GetComponent<SecretTimer>() as SecretTimer;
+			var timer = timerObj.GetComponent<SecretTimer>();
 			timer.resetTimer();
 			var startTimerObj = GameObject.Find("StartSecretTimer");
 			if (startTimerObj) {
-				var startTimer = startTimerObj.GetComponent<StartSecretTimerMarker>() as StartSecretTimerMarker;
+				var startTimer = startTimerObj.GetComponent<StartSecretTimerMarker>();
 				startTimer.resetMarker();
 			}
 			var stopTimerObj = GameObject.Find("StopSecretTimer");
 			if (stopTimerObj) {
-				var stopTimer = stopTimerObj.GetComponent<StopSecretTimerMarker>() as StopSecretTimerMarker;
+				var stopTimer = stopTimerObj.GetComponent<StopSecretTimerMarker>();
 				stopTimer.resetMarker();
 			}
 		}

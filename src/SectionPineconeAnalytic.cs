@@ -23,7 +23,7 @@ public class SectionPineconeAnalytic : BaseMarker
 			_pineconeCounter = GameObject.Find("PineconeCounter").GetComponent<PineconeCounter>();
 
 			string id = "SectionStartPineconeCounts:" + sectionName;
-			GA.API.Design.NewEvent(id, (float?)(float)_pineconeCounter.currentCount());
+			GA.API.Design.NewEvent(id, _pineconeCounter.currentCount());
 		}
 	}
 }
