@@ -41,7 +41,7 @@ public class Obstacle : MonoBehaviour
 		{
 			if(this.collider.bounds.max.y > _player._collisionCollider.bounds.max.y && !invincibleFalseRockCheck)
 			{
-				_behindPlayer = true;;
+				_behindPlayer = true;
 				int diff = (int)_behindPlayerZ - (int)transform.position.z;
 				transform.SetPosZ(transform.position.z + diff);
 			}

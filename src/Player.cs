@@ -469,7 +469,7 @@ public class Player : MonoBehaviour {
 			float ratio = _vx / _vy;
 			
 			float radians = Mathf.Atan(ratio);
-			float degrees = radians * 57.29578f;
+			float degrees = radians * Mathf.Rad2Deg;
 			
 			float degreeDif = degrees - _speedLinesSprite.transform.eulerAngles.z;
 			
@@ -1016,8 +1016,8 @@ public class Player : MonoBehaviour {
 			_vy = 0;
 		}
 
-		Vector3 _helmetSpawn = transform.FindChild("PlayerSprite").position + Vector3.forward * 0.1f + Vector3.up * -15;
-		Instantiate(Resources.Load("PlayerHelmetSplit", typeof(Transform)), _helmetSpawn, Quaternion.identity);
+		Vector3 helmetSpawn = transform.FindChild("PlayerSprite").position + Vector3.forward * 0.1f + Vector3.up * -15;
+		Instantiate(Resources.Load("PlayerHelmetSplit", typeof(Transform)), helmetSpawn, Quaternion.identity);
 
 		yield return new WaitForSeconds(3);
 

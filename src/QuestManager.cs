@@ -85,7 +85,7 @@ public class QuestManager : MonoBehaviour {
 		// completed quests are simply removed and the list shrinks.
 		var hasQuestsToReplaceWith = NUM_CURR_QUESTS + numCompletedInCurrentQuests <= _quests.Count;
 		if (hasQuestsToReplaceWith) {
-			var finalIndex = UnityEngine.Mathf.Min(NUM_CURR_QUESTS, _quests.Count);
+			var finalIndex = Mathf.Min(NUM_CURR_QUESTS, _quests.Count);
 			for (int i = 0; i < finalIndex; i++) {
 				var q = _quests[i] as Quest;
 				if (q.isComplete()) {
@@ -112,7 +112,7 @@ public class QuestManager : MonoBehaviour {
 
 	public static ArrayList currentQuests() {
 		var res = new ArrayList();
-		var numItems = UnityEngine.Mathf.Min(NUM_CURR_QUESTS, _quests.Count);
+		var numItems = Mathf.Min(NUM_CURR_QUESTS, _quests.Count);
 		for (int i = 0; i < numItems; i++) {
 			res.Add(_quests[i]);
 		}
@@ -121,7 +121,7 @@ public class QuestManager : MonoBehaviour {
 
 	private static bool idIsCurrentQuest(string id) {
 		var didFind = false;
-		var finalIndex = UnityEngine.Mathf.Min(NUM_CURR_QUESTS, _quests.Count);
+		var finalIndex = Mathf.Min(NUM_CURR_QUESTS, _quests.Count);
 		for (int i = 0; i < finalIndex; i++) {
 			var q = _quests[i] as Quest;
 			if (q._id.Equals(id)) {
@@ -149,8 +149,8 @@ public class QuestManager : MonoBehaviour {
 	/// completes nothing and leaves the run flag unchanged.
 	/// </summary>
 	private static void completeQuestWithId(string id) {
-		var isReplaced = idIsCurrentQuest(id);
-		if (isReplaced) {
+		var isCurrent = idIsCurrentQuest(id);
+		if (isCurrent) {
 			_questCompletedThisRun = true;
 			var q = questForId(id);
 			q.complete();
