@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class TOTMSecretReturnButton : BaseButton
 {
-	public TOTMSecretReturnButton() {}
 	public override void pushedButton ()
 	{
         //Hide this button and the retry button

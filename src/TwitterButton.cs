@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class TwitterButton : BaseButton
 {
-	public TwitterButton()
-	{
-	}
 	public override void pushedButton ()
 	{
         string tweetText = string.Empty;

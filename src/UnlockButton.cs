@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class UnlockButton : BaseButton
 {
-	public UnlockButton() {}
 	public override void pushedButton ()
 	{
         ScenePreferences.unlockForest();
