@@ -31,8 +31,8 @@ public class AvalancheChunks : MonoBehaviour
 		_originalPos = transform.localPosition;
 		_goingToPos = _originalPos;
 		
-		int num = Random.Range(0,100);
-		if (num < 40)
+		int roll = Random.Range(0,100);
+		if (roll < 40)
 		{
 			_scaleIt = true;
 		}

@@ -26,8 +26,8 @@ public class LeftDirectionButton : MonoBehaviour {
 			}
 			
 		}
-		bool letGo = touchedScreenOnLeft || Input.GetKey(KeyCode.LeftArrow);
-		if(letGo) {
+		bool pressed = touchedScreenOnLeft || Input.GetKey(KeyCode.LeftArrow);
+		if(pressed) {
 			_sprite.SetSprite("tutorialButton_left_down");
 		}
 		else {

@@ -9,7 +9,6 @@ using System.Collections;
 
 public class MountainCompleteUI : MonoBehaviour
 {
-	// Variables
     public GameObject _completeSign;
 	public GameObject _startingZoneSign;
 	public GameObject _timeSign;

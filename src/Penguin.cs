@@ -62,15 +62,15 @@ public class Penguin : MonoBehaviour {
 				_moving = true;
 				
 				float horMove = _camera.transform.position.x;
-				float halfPenguinWidth = Mathf.Abs(_sprite.GetBounds().size.x);
+				float penguinWidth = Mathf.Abs(_sprite.GetBounds().size.x);
 				
 				if(_sprite.scale.x > 0)
 				{
-					horMove-=halfPenguinWidth;
+					horMove-=penguinWidth;
 				}
 				else
 				{
-					horMove+=_camera.nativeResolutionWidth + halfPenguinWidth;
+					horMove+=_camera.nativeResolutionWidth + penguinWidth;
 				}
 				
 				float myDist = Mathf.Abs(transform.position.x - horMove);

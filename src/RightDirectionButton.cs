@@ -6,11 +6,9 @@ using UnityEngine;
 
 public class RightDirectionButton : MonoBehaviour
 {
-	//Variables
 	private tk2dSprite _sprite;
 	private float _screenHalfX;
 
-	//Functions
 	void Start()
 	{
 		//Get the screen size
@@ -24,19 +22,19 @@ public class RightDirectionButton : MonoBehaviour
 
 	void Update()
 	{
-		bool button = false;
+		bool touchedScreenOnRight = false;
 		foreach(var touch in Input.touches)
 		{
 			if(touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 			{	
 				//Check if the touch is on the right
 				if(touch.position.x > _screenHalfX)
-					button = true;
+					touchedScreenOnRight = true;
 			}
 		}
 		
 		//Update the dir.
-		bool right = button || Input.GetKey (KeyCode.RightArrow) ;
+		bool right = touchedScreenOnRight || Input.GetKey (KeyCode.RightArrow) ;
 
 		if(right)
 			_sprite.SetSprite("tutorialButton_right_down");

@@ -28,15 +28,15 @@ public class Yeti : Obstacle {
 			if(dist < _camera.nativeResolutionHeight)
 			{
 				float horMove = _camera.transform.position.x;
-				float halfPenguinWidth = Mathf.Abs(_sprite.GetBounds().size.x);
+				float yetiWidth = Mathf.Abs(_sprite.GetBounds().size.x);
 				
 				if(_sprite.scale.x < 0)
 				{
-					horMove-=halfPenguinWidth;
+					horMove-=yetiWidth;
 				}
 				else
 				{
-					horMove+=_camera.nativeResolutionWidth + halfPenguinWidth;
+					horMove+=_camera.nativeResolutionWidth + yetiWidth;
 				}
 				
 				var hashValTo = iTween.Hash("onupdate", "moveTweenUpdate", "from", transform.position.x, "to", horMove, "easetype", "linear", "time", 3);
