@@ -338,19 +338,19 @@ public class AudioPlayer : MonoBehaviour {
 	}
 
 	private void fadeInAudioSource(AudioSource source) {
-		Hashtable hash = iTween.Hash("audiosource", source, "volume", 1f, "time", 1f);
+		Hashtable hash = iTween.Hash("audiosource", source, "volume", 1f, "time", FADE_TIME);
 		iTween.AudioTo(_fadeInTweenObj, hash);
 		_fadedInSource = source;
 	}
 
 	private void fadeOutAudioSource(AudioSource source) {
-		Hashtable hash = iTween.Hash("audiosource", source, "volume", 0f, "time", 1f);
+		Hashtable hash = iTween.Hash("audiosource", source, "volume", 0f, "time", FADE_TIME);
 		iTween.AudioTo(_fadeOutTweenObj, hash);
 		StartCoroutine(pauseAfterFadeOut(source));
 	}
 
 	private IEnumerator pauseAfterFadeOut(AudioSource source) {
-		yield return new WaitForSeconds(1f);
+		yield return new WaitForSeconds(FADE_TIME);
 		if(source != _fadedInSource) {
 			source.Pause();
 		}
