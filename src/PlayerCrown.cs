@@ -117,8 +117,8 @@ public class PlayerCrown : MonoBehaviour {
 		}
 	}
 	
-	public static void SetCrownState(int num)
+	public static void SetCrownState(int state)
 	{
-		PlayerPrefs.SetInt("Shred_Lord", num);
+		PlayerPrefs.SetInt("Shred_Lord", state);
 	}
 }
